@@ -143,6 +143,11 @@ namespace UnityEngine
         {
             return gameObject.GetComponent<T>();
         }
+
+        public override string ToString()
+        {
+            return gameObject.name;
+        }
     }
 
     public class MonoBehaviour : Component
