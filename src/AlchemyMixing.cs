@@ -197,12 +197,10 @@ public class AlchemyMixing : MonoBehaviour
 
     public float GetOldTimer() 
     {
-        // This is the same list object as colorOrder, so the removal below changes the flask
-        // itself.
-        List<int> colorsList = colorOrder;
-        // List.Remove takes a value, not an index: with colours [2, 3] it looks for the value 1
-        // and removes nothing.
-        colorsList.Remove(colorsList.Count-1);
+        // A copy of the flask's colours, so the removal below leaves the flask as it was.
+        List<int> colorsList = new List<int>(colorOrder);
+        // Drops the last pour, giving the potion as it was before it.
+        colorsList.RemoveAt(colorsList.Count-1);
         // Throws if the prefab has no Potion component.
         return CurrentPotion(colorsList).GetComponent<Potion>().timeUntilUnstable;
     }

@@ -84,6 +84,16 @@ public class FlaskTests
     }
 
     [Fact]
+    public void OldTimerReadsThePotionAndLeavesTheFlask()
+    {
+        mixer.AddColor(1);
+        mixer.AddColor(3);
+
+        Assert.Equal(2.5f, mixer.GetOldTimer());
+        Assert.Equal(new[] { 1, 3 }, mixer.ColorList);
+    }
+
+    [Fact]
     public void PaletteIsParsedFromHexAndGivesNearbyColours()
     {
         Assert.Equal(new Color(232 / 255f, 59 / 255f, 59 / 255f), palette.red);
