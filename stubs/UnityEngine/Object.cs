@@ -269,14 +269,14 @@ namespace UnityEngine
             }
             foreach (Routine routine in routines.ToList())
             {
-                routines.Remove(routine);
-                if (routine.owner != null && Time.time >= routine.resumeAt)
+                if (routine.owner == null)
                 {
-                    Resume(routine);
+                    routines.Remove(routine);
                 }
-                else if (routine.owner != null)
+                else if (Time.time >= routine.resumeAt)
                 {
-                    routines.Add(routine);
+                    routines.Remove(routine);
+                    Resume(routine);
                 }
             }
             Time.time += Time.deltaTime;
