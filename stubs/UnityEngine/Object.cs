@@ -74,6 +74,7 @@ namespace UnityEngine
             }
             GameObject gameObject = (GameObject)obj;
             Engine.scene.Remove(gameObject);
+            gameObject.transform.destroyed = true;
             foreach (Component each in gameObject.components)
             {
                 each.destroyed = true;
