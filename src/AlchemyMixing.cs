@@ -199,8 +199,11 @@ public class AlchemyMixing : MonoBehaviour
     {
         // A copy of the flask's colours, so the removal below leaves the flask as it was.
         List<int> colorsList = new List<int>(colorOrder);
-        // Drops the last pour, giving the potion as it was before it.
-        colorsList.RemoveAt(colorsList.Count-1);
+        // Drops the last pour, giving the potion as it was before it; an empty flask stays empty.
+        if (colorsList.Count > 0)
+        {
+            colorsList.RemoveAt(colorsList.Count-1);
+        }
         // Throws if the prefab has no Potion component.
         return CurrentPotion(colorsList).GetComponent<Potion>().timeUntilUnstable;
     }

@@ -82,10 +82,12 @@ public class PotionThrowing : MonoBehaviour
         {
             avgColor += color;
         }
-        // With no recognised ingredients this divides by zero and gives NaN components, so the
-        // nearest-colour choice is arbitrary. Two ingredients of red and blue average to their
-        // midpoint.
-        avgColor /= ingredientColors.Count;
+        // With no recognised ingredients the average stays black. Two ingredients of red and blue
+        // average to their midpoint.
+        if (ingredientColors.Count > 0)
+        {
+            avgColor /= ingredientColors.Count;
+        }
 
         Debug.Log($"colorIndexList length: {colorIndexList.Count}, average color: {avgColor.r}, {avgColor.g}, {avgColor.b}");
 

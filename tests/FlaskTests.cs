@@ -86,6 +86,7 @@ public class FlaskTests
     [Fact]
     public void OldTimerReadsThePotionAndLeavesTheFlask()
     {
+        Assert.Equal(2.5f, mixer.GetOldTimer());
         mixer.AddColor(1);
         mixer.AddColor(3);
 
