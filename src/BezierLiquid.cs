@@ -238,12 +238,12 @@ public class BezierPoint
         this.handleB = handleB;
         originDynamic = origin;
 
-        // The spring is given zero mass.
-        float spring1f = 4f;
-        float mass1f = 0f;
-        float dampening1f = 0.3f;
-        float decay1f = 0.98f;
+        // The spring is given no gravity.
+        float mass = 4f;
+        float gravity = 0f;
+        float stiffness = 0.3f;
+        float damping = 0.98f;
 
-        this.spring = new JiggleSpring(origin, spring1f, mass1f, dampening1f, decay1f);
+        this.spring = new JiggleSpring(origin, mass, gravity, stiffness, damping);
     }
 }
