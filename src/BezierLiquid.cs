@@ -144,8 +144,7 @@ public class BezierLiquid : MonoBehaviour
             // their rest position.
             float t = (Time.time - gameStartTime) * 0.5f;
             t = Mathf.Clamp(t, 0f, 1f);
-            Vector3 N = Vector3.Lerp(pointM.origin, pointM.spring.pos, t);
-            pointM.originDynamic = N;
+            pointM.originDynamic = Vector3.Lerp(pointM.origin, pointM.spring.pos, t);
 
             // Rest position is rebuilt after it has been used, so the spring follows the previous
             // frame's wave.
