@@ -13,7 +13,7 @@ public class BlackHole : MonoBehaviour
 	private void FixedUpdate()
 	{
 		// Run a circle cast out from it in order to detect the player
-		RaycastHit2D[] hits = Physics2D.CircleCastAll((Vector2)transform.position, 5f, Vector2.zero);
+		RaycastHit2D[] hits = Physics2D.CircleCastAll(transform.position, 5f, Vector2.zero);
 		// Only objects tagged "Player" within radius 5 are pulled; all other hits are ignored.
 		foreach (RaycastHit2D hit in hits)
 		{
@@ -21,7 +21,7 @@ public class BlackHole : MonoBehaviour
 			{
 				// Points from the player to the hole and is not normalised, so the pull grows with
 				// distance: four units away gives four times attractionForce.
-				Vector2 dif = (Vector2)(-(hit.transform.position - transform.position));
+				Vector2 dif = -(hit.transform.position - transform.position);
 				hit.transform.gameObject.GetComponent<Rigidbody2D>().AddForce(dif * attractionForce);
 				//Canceling out the player's gravity to make this quicker
 				hit.transform.gameObject.GetComponent<Rigidbody2D>().AddForce(Vector2.up * -Physics2D.gravity);
